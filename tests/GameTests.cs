@@ -119,7 +119,7 @@ public class GameTests
     public void TheEnemysArrowPassesThroughTheEnemy()
     {
         Run("start", "wait 3");
-        GameObject arrow = UnityEngine.Object.Instantiate(ArcherController.Instance.realArrow, Part("Head", 0) + new Vector3(0, 0, 1.5f), Quaternion.identity);
+        GameObject arrow = UnityEngine.Object.Instantiate(ArcherController.Instance.realArrow, Part("Head") + new Vector3(0, 0, 1.5f), Quaternion.identity);
         arrow.transform.LookAt(ArcherController.Instance.transform.Find("LookPosition"));
         arrow.GetComponent<ArrowController>().shootPlayer = true;
         arrow.GetComponent<ArrowController>().GivePower(2000);
