@@ -24,6 +24,8 @@ public class EnemyArcherController : EnemyController
     {
         base.Start();
 
+        bowLineOrigin = bowLine.localPosition;
+
         target = GameObject.FindGameObjectWithTag("Player").transform.Find("LookPosition").gameObject;
 
         int index = Random.Range(0, allMesh.Length);

@@ -113,6 +113,7 @@ public class GameTests
         Assert.False(ArcherController.Instance.GetComponent<CapsuleCollider>().enabled);
         Assert.Equal(part == "Stuff", GameObject.Find("Fracture") != null);
         Assert.Equal(part == "Head", GameObject.Find("Arrow").transform.parent == ArcherController.Instance.headBone);
+        Assert.Equal(-0.3f, enemy.GetComponent<EnemyArcherController>().bowLine.localPosition.z, 2);
     }
 
     [Fact]
